@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Text;
+
+namespace WindowsFormsApp.LOG
+{
+    public class Log
+    {
+
+        public static void Error(string error)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(error))
+                {
+                    string path = System.Windows.Forms.Application.StartupPath + "/LOG";
+
+                    if (!Directory.Exists(path))
+                    {
+                        Directory.CreateDirectory(path);
+                    }
+
+                    string path1 = System.IO.Path.Combine(path, "ERROR_" + DateTime.Now.ToString("dd-MM-yyyy").ToUpper() + ".TXT");
+
+                    StreamWriter w = null;
+
+                    System.Text.StringBuilder sb = new StringBuilder();
+                    sb.AppendLine("###########################################");
+                    sb.AppendLine("Date: " + DateTime.Now.ToString("hh:mm:ss"));
+                    sb.AppendLine(error);
+
+                    if (File.Exists(path1))
+                        w = File.AppendText(path1);
+                    else
+                        w = new StreamWriter(path1);
+
+                    w.Write(sb.ToString());
+                    w.Dispose();
+
+
+                }
+            }
+            catch
+            {
+
+            }
+
+        }
+
+
+        public static void Info(string error)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(error))
+                {
+                    string path = System.Windows.Forms.Application.StartupPath + "/LOG";
+
+                    if (!Directory.Exists(path))
+                    {
+                        Directory.CreateDirectory(path);
+                    }
+
+                    string path1 = System.IO.Path.Combine(path, "INFO_" + DateTime.Now.ToString("dd-MM-yyyy").ToUpper() + ".TXT");
+
+                    StreamWriter w = null;
+
+                    System.Text.StringBuilder sb = new StringBuilder();
+                    sb.AppendLine("###########################################");
+                    sb.AppendLine("Date:" + DateTime.Now.ToString("hh:mm:ss"));
+                    sb.AppendLine(error);
+
+                    if (File.Exists(path1))
+                        w = File.AppendText(path1);
+                    else
+                        w = new StreamWriter(path1);
+
+                    w.Write(sb.ToString());
+                    w.Dispose();
+
+
+                }
+            }
+            catch
+            {
+
+            }
+
+
+        }
+
+
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Windows.Forms;
+
+namespace SOLRAZO.InvitationRender.Business
+{
+    public class Log
+    {
+        public static void Error(string error)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(error))
+                {
+                    string logPath = Path.Combine(Application.StartupPath, "LOG");
+                    if (!Directory.Exists(logPath))
+                        Directory.CreateDirectory(logPath);
+                    string logFile = Path.Combine(logPath, "ERROR_" + DateTime.Now.ToString("dd-MM-yyyy").ToUpper() + ".TXT");
+                    StreamWriter sw = null;
+                    StringBuilder strLogMsg = new StringBuilder();
+                    strLogMsg.AppendLine("###########################################");
+                    strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("hh:mm:ss"));
+                    strLogMsg.AppendLine(error);
+                    if (File.Exists(logFile))
+                        sw = File.AppendText(logFile);
+                    else
+                        sw = new StreamWriter(logFile);
+                    sw.Write(strLogMsg.ToString());
+                    sw.Dispose();
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+
+        }
+
+        public static void MactchFaceLog(string error)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(error))
+                {
+                    string logPath = Path.Combine(Application.StartupPath, "LOG");
+                    if (!Directory.Exists(logPath))
+                        Directory.CreateDirectory(logPath);
+                    string logFile = Path.Combine(logPath, "FACE_" + DateTime.Now.ToString("dd-MM-yyyy").ToUpper() + ".TXT");
+                    StreamWriter sw = null;
+                    StringBuilder strLogMsg = new StringBuilder();
+                    strLogMsg.AppendLine("###########################################");
+                    strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("hh:mm:ss"));
+                    strLogMsg.AppendLine(error);
+                    if (File.Exists(logFile))
+                        sw = File.AppendText(logFile);
+                    else
+                        sw = new StreamWriter(logFile);
+                    sw.Write(strLogMsg.ToString());
+                    sw.Dispose();
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+
+        }
+
+        public static void Info(string error)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(error))
+                {
+                    string logPath = Path.Combine(Application.StartupPath, "LOG");
+                    if (!Directory.Exists(logPath))
+                        Directory.CreateDirectory(logPath);
+                    string logFile = Path.Combine(logPath, "INFO_" + DateTime.Now.ToString("dd-MM-yyyy").ToUpper() + ".TXT");
+                    StreamWriter sw = null;
+                    StringBuilder strLogMsg = new StringBuilder();
+                    strLogMsg.AppendLine("###########################################");
+                    strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("hh:mm:ss"));
+                    strLogMsg.AppendLine(error);
+                    if (File.Exists(logFile))
+                        sw = File.AppendText(logFile);
+                    else
+                        sw = new StreamWriter(logFile);
+                    sw.Write(strLogMsg.ToString());
+                    sw.Dispose();
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using Npgsql;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+
+namespace SOLRAZO.InvitationRender.Business
+{
+    public class PostgreSQLHelper
+    {
+        public static string PostgreSQLConnectionString
+        {
+            get { return "Host=203.0.113.10;Port=5432;Database=solrazo_aievent;Username=<db-user>;Password=<db-password>;"; }
+        }
+
+        public static DataTable ExecuteDataTable(string commandText, string conn, params NpgsqlParameter[] pars)
+        {
+            using (NpgsqlConnection cnn = new NpgsqlConnection(conn))
+            {
+                using (NpgsqlCommand cmd = new NpgsqlCommand(commandText, cnn))
+                {
+                    if (pars != null && pars.Length > 0)
+                        cmd.Parameters.AddRange(pars);
+                    using (var adapter = new NpgsqlDataAdapter(cmd))
+                    {
+                        var dt = new DataTable();
+                        adapter.Fill(dt);
+                        return dt;
+                    }
+                }
+            }
+        }
+
+        public static int ExecuteNonQuery(string commandText, string conn, params NpgsqlParameter[] pars)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(commandText))
+                    return 0;
+
+                using (NpgsqlConnection cnn = new NpgsqlConnection(conn))
+                {
+                    using (NpgsqlCommand cmd = new NpgsqlCommand(commandText, cnn))
+                    {
+                        if (pars != null && pars.Length > 0)
+                            cmd.Parameters.AddRange(pars);
+                        cnn.Open();
+                        return cmd.ExecuteNonQuery();
+                    }
+                }
+            }
+            catch (Exception ex) { Log.Error(ex.ToString()); Log.Info(commandText); }
+            return 0;
+        }
+
+        public static object ExecuteScalar(string commandText, string conn, params NpgsqlParameter[] pars)
+        {
+            using (NpgsqlConnection cnn = new NpgsqlConnection(conn))
+            {
+                using (NpgsqlCommand cmd = new NpgsqlCommand(commandText, cnn))
+                {
+                    if (pars != null && pars.Length > 0)
+                        cmd.Parameters.AddRange(pars);
+                    cnn.Open();
+                    return cmd.ExecuteScalar();
+                }
+            }
+        }
+    }
+}
