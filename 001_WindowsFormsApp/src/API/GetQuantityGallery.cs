@@ -23,7 +23,7 @@ namespace WindowsFormsApp.API
         /// </summary>
         public async static Task<(int, int)> GetQuantity(string taskID)
         {
-            string url = "https://api.gallery.example/FMGalleryConfig/GetQuantityGallery?taskID=" + taskID;
+            string url = System.Configuration.ConfigurationManager.AppSettings["GalleryApiBaseUrl"] + "FMGalleryConfig/GetQuantityGallery?taskID=" + taskID;
             using (var client = new HttpClient())
             {
                 try
@@ -65,7 +65,7 @@ namespace WindowsFormsApp.API
         public async static Task<bool> UpdateUsedGallery(string taskID, int usedGallery)
         {
             // API endpoint
-            string url = $"https://api.gallery.example/FMGalleryConfig/UpdateUsedGallery?taskID={taskID}&usedGallery={usedGallery}";
+            string url = System.Configuration.ConfigurationManager.AppSettings["GalleryApiBaseUrl"] + $"FMGalleryConfig/UpdateUsedGallery?taskID={taskID}&usedGallery={usedGallery}";
             // Tạo HttpClient
             using (var client = new HttpClient())
             {

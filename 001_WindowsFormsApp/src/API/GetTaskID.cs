@@ -22,7 +22,7 @@ namespace WindowsFormsApp.API
         /// </summary>
         public async static Task<(string, string)> GetTaskId(String username, String token)
         {
-            string url = "https://api.gallery.example/APICredential/GetApicredential?username=" + username + "&token=" + token;
+            string url = System.Configuration.ConfigurationManager.AppSettings["GalleryApiBaseUrl"] + "APICredential/GetApicredential?username=" + username + "&token=" + token;
 
 
             using (var client = new HttpClient())

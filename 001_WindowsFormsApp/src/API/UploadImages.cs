@@ -25,7 +25,7 @@ namespace WindowsFormsApp.API
         /// </summary>
         public async static Task<bool> UpdateImageToDatabase(string task, string thumb, string img)
         {
-            string url = "https://api.gallery.example/FMGallery/UploadImage";
+            string url = System.Configuration.ConfigurationManager.AppSettings["GalleryApiBaseUrl"] + "FMGallery/UploadImage";
 
             var requestData = new { TaskId = task, Thumb = thumb, ImageFullPath = img };
             string json = JsonConvert.SerializeObject(requestData, Formatting.Indented);
@@ -57,7 +57,7 @@ namespace WindowsFormsApp.API
         /// </summary>
         public async static Task<bool> UpdateImageFileToServer(string task, string imagePath)
         {
-            string url = "https://api.gallery.example/FMGallery/UploadImageFile?taskID=" + task;
+            string url = System.Configuration.ConfigurationManager.AppSettings["GalleryApiBaseUrl"] + "FMGallery/UploadImageFile?taskID=" + task;
             using (var client = new HttpClient())
             using (var form = new MultipartFormDataContent())
             {
@@ -93,7 +93,7 @@ namespace WindowsFormsApp.API
         /// </summary>
         public async static Task<bool> DeleteAllImagesFromDatabase(string username, string token)
         {
-            string url = "https://api.gallery.example/FMGallery/DeleteAllImages?user=" + username + "&token=" + token;
+            string url = System.Configuration.ConfigurationManager.AppSettings["GalleryApiBaseUrl"] + "FMGallery/DeleteAllImages?user=" + username + "&token=" + token;
             using (var client = new HttpClient())
             {
                 try

@@ -13,7 +13,7 @@ namespace SOLRAZO.InvitationRender.Business
     internal class IdentityApiClient
     {
         private const string SharableService = "face-matching";
-        private const string BaseUrl = "https://identity.example";
+        private static readonly string BaseUrl = System.Configuration.ConfigurationManager.AppSettings["IdentityApiBaseUrl"];
         private const string ApiKey = "YOUR_API_KEY";
         private const int TimeoutSeconds = 15;
 

@@ -10,7 +10,7 @@ namespace SOLRAZO.InvitationRender.Business
     {
         public static string PostgreSQLConnectionString
         {
-            get { return "Host=203.0.113.10;Port=5432;Database=solrazo_aievent;Username=<db-user>;Password=<db-password>;"; }
+            get { return System.Configuration.ConfigurationManager.ConnectionStrings["PostgreSQL"].ConnectionString; }
         }
 
         public static DataTable ExecuteDataTable(string commandText, string conn, params NpgsqlParameter[] pars)

@@ -9,7 +9,7 @@ namespace SOLRAZO.InvitationRender.Business
     {
         public static string SQLConnectionString
         {
-            get { return "Data Source=203.0.113.11,1433\\SqlExpress;Initial Catalog=SOLRAZO.Portal.Console;Persist Security Info=True;User ID=<db-user>;Password=<db-password>"; }
+            get { return System.Configuration.ConfigurationManager.ConnectionStrings["SQLServer"].ConnectionString; }
         }
 
         public static int ExecuteNonQuery(string storeName, SqlParameter[] pars, string conn)
