@@ -19,9 +19,8 @@ namespace WindowsFormsApp.API
     {
         /// <summary>
         /// Posts TaskId, Thumb and ImageFullPath as an indented JSON body, and writes that JSON to
-        /// the log at error level before sending. The returned true only means the request
-        /// completed. The status code is not checked, so a server error still gives true, and only
-        /// an exception gives false.
+        /// the log at error level before sending. Returns whether the status code was a success,
+        /// and exceptions give false.
         /// </summary>
         public async static Task<bool> UpdateImageToDatabase(string task, string thumb, string img)
         {
@@ -38,7 +37,7 @@ namespace WindowsFormsApp.API
                     var response = await client.PostAsync(url, content);
 
                     var responseBody = await response.Content.ReadAsStringAsync();
-                    return true;
+                    return response.IsSuccessStatusCode;
                 }
                 catch (Exception ex)
                 {
