@@ -14,14 +14,15 @@ as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -qtAc "$1"; }
 PGPASSWORD=solrazo PGOPTIONS="-c client_min_messages=warning" psql -h localhost -U solrazo -d solrazo_aievent -v ON_ERROR_STOP=1 -q -f 002_SOLRAZO/src/InvitationRender/schema.sql
 
 if [ ! -f "$run/cert.pem" ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost \
+  # A subject of its own, so that Mono's store does not take it for an earlier certificate.
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=localhost/OU=stand-in $(date +%s%N)" \
     -addext "subjectAltName=DNS:localhost,IP:127.0.0.1" -keyout "$run/key.pem" -out "$run/cert.pem" 2>/dev/null
 fi
 cert-sync --quiet --user "$run/cert.pem"
 
-[ -f "$run/server.pid" ] && kill "$(cat "$run/server.pid")" 2>/dev/null && sleep 0.5
+# One stand-in server on the port at a time, this checkout's, started afresh.
+pkill -f "stubs/server.py --port 8443" && sleep 0.5 || true
 python3 stubs/server.py --port 8443 --cert "$run/cert.pem" --key "$run/key.pem" --store "$run/store" >"$run/server.log" 2>&1 &
-echo $! >"$run/server.pid"
 for _ in $(seq 50); do
   curl -sf --cacert "$run/cert.pem" https://localhost:8443/api/v1/users >/dev/null && exit 0
   sleep 0.2
