@@ -9,26 +9,12 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    // Seeds the events and customers once; the user 0901000001 (PIN 1234) of stubs/data.json owns
-    // 9101-9103 and is shared 9003. Its events list as 1. Gala, 2. Expo, 3. No domain, 4. Shared.
+    // Loads the sample events of InvitationRender once (see its sample.sql).
     public class EventRows
     {
         public EventRows()
         {
-            string seed = @"DELETE FROM task;
-                INSERT INTO task (id, name, package, tasktype, membershipid, createdate) VALUES
-                (9101, 'Gala', 'localhost:8443', 'FME_EVENT', 'M-1001', '2026-12-03'),
-                (9102, 'Expo', 'localhost:8443', 'FME_EVENT', 'M-1001', '2026-12-02'),
-                (9103, 'No domain', NULL, 'FME_EVENT', 'M-1001', '2026-12-01'),
-                (9104, 'Not a face event', 'localhost:8443', 'OTHER', 'M-1001', '2026-12-04'),
-                (9105, 'Someone else''s', 'localhost:8443', 'FME_EVENT', 'M-7777', '2026-12-05'),
-                (9003, 'Shared', 'localhost:8443', 'FME_EVENT', 'M-9999', '2026-11-01');
-                INSERT INTO invitation_template (id, taskid, invitationname) VALUES (1, 9101, 'Gold card');
-                INSERT INTO customers (id, taskid, fullname, code, luckydraw, membergroup, invitationtemplateid) VALUES
-                (1, 9101, 'Nguyễn Văn An', 'C1', '001', 'VIP', 1),
-                (2, 9101, 'Trần Thị Bình', 'C2', '002', 'Staff', NULL),
-                (3, 9102, 'Lê Văn Cường', 'C3', '003', 'Customer 2', NULL);
-                INSERT INTO customers_member_group (taskid, membergroup) VALUES (9101, '[""VIP"", ""Staff""]');";
+            string seed = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample.sql"));
             string conn = ConfigurationManager.OpenExeConfiguration(InvitationRenderTests.Exe).ConnectionStrings.ConnectionStrings["PostgreSQL"].ConnectionString;
             Assert.True(PostgreSQLHelper.ExecuteNonQuery(seed, conn) > 0);
         }
@@ -125,7 +111,7 @@ namespace BackEnd.Tests
         public void QRCodesExportAsPng()
         {
             string output = Run(SignIn + "1\n2\n3\nN\n");
-            InOrder(output, "-> Đang tải url https://localhost:8443/QRCode/9101/tran-thi-binh/2/1", "Hoàn thành xuất hình ảnh QR Code vui lòng kiểm tra Folder: QRCode");
+            InOrder(output, "-> Đang tải url https://localhost:8443/QRCode/9001/tran-thi-binh/2/1", "Hoàn thành xuất hình ảnh QR Code vui lòng kiểm tra Folder: QRCode");
             Assert.Equal(new[] { "001_Nguyễn Văn An.png", "002_Trần Thị Bình.png" }, Files(QRCodes));
             Assert.Empty(Files(Cards));
         }
