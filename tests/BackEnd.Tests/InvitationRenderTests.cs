@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using SOLRAZO.InvitationRender.Business;
 using Xunit;
 
@@ -32,8 +33,7 @@ namespace BackEnd.Tests
         {
             if (Directory.Exists(Cards)) Directory.Delete(Cards, true);
             if (Directory.Exists(QRCodes)) Directory.Delete(QRCodes, true);
-            var start = new ProcessStartInfo("mono", "\"" + Exe + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false, StandardOutputEncoding = Encoding.UTF8 };
-            using (Process process = Process.Start(start))
+            using (Process process = Start(Exe))
             {
                 var output = process.StandardOutput.ReadToEndAsync();
                 process.StandardInput.Write(input);
@@ -43,6 +43,11 @@ namespace BackEnd.Tests
                 Assert.True(ended, "the program did not end:\n" + output.Result);
                 return output.Result;
             }
+        }
+
+        static Process Start(string exe)
+        {
+            return Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false, StandardOutputEncoding = Encoding.UTF8 });
         }
 
         static string[] Files(string folder)
@@ -73,6 +78,30 @@ namespace BackEnd.Tests
                 "Mã PIN không đúng",
                 "Danh sách sự kiện của số điện thoại 0901000001",
                 "Bạn đã chọn: Thoát");
+        }
+
+        [Fact]
+        public void SignInSaysWhenTheIdentityApiCannotBeReached()
+        {
+            // A copy of the program whose settings point the identity API at a closed port.
+            string offline = Path.Combine(Path.GetDirectoryName(Exe), "InvitationRenderOffline.exe");
+            File.Copy(Exe, offline, true);
+            File.WriteAllText(offline + ".config", File.ReadAllText(Exe + ".config").Replace("https://localhost:8443/", "https://localhost:1/"));
+            using (Process process = Start(offline))
+            {
+                process.StandardInput.WriteLine("0901000001");
+                process.StandardInput.Flush();
+                var said = Task.Run(() =>
+                {
+                    string line;
+                    while ((line = process.StandardOutput.ReadLine()) != null)
+                        if (line.Contains("Không thể kết nối đến hệ thống xác thực")) return true;
+                    return false;
+                });
+                bool answered = said.Wait(30000) && said.Result;
+                process.Kill();
+                Assert.True(answered);
+            }
         }
 
         [Fact]
