@@ -2,12 +2,14 @@
  * Stand-in for the AWSSDK.Rekognition package, which NuGet does not serve here. It keeps face
  * collections in memory, shared by every client in the process, and offers only the members that
  * WindowsFormsApp.Business.Regular calls. Each non-empty image holds one face, and the similarity
- * of two faces is worked out from their image bytes (identical images give 100).
+ * of two faces is worked out from their image bytes (identical images give 100). Like the service,
+ * it refuses an external image ID outside [a-zA-Z0-9_.\-:] and a DeleteFaces call of over 4096 IDs.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using Amazon.Rekognition.Model;
 using Amazon.Runtime;
 
@@ -21,7 +23,7 @@ namespace Amazon.Rekognition
         }
     }
 
-    public class AmazonRekognitionClient
+    public class AmazonRekognitionClient : IDisposable
     {
         private class StoredFace
         {
@@ -33,6 +35,10 @@ namespace Amazon.Rekognition
         private static readonly Dictionary<string, List<StoredFace>> Collections = new Dictionary<string, List<StoredFace>>();
 
         public AmazonRekognitionClient(string awsAccessKeyId, string awsSecretAccessKey, RegionEndpoint region)
+        {
+        }
+
+        public void Dispose()
         {
         }
 
@@ -58,6 +64,8 @@ namespace Amazon.Rekognition
 
         public IndexFacesResponse IndexFaces(IndexFacesRequest request)
         {
+            if (request.ExternalImageId != null && !Regex.IsMatch(request.ExternalImageId, @"^[a-zA-Z0-9_.\-:]{1,255}\z"))
+                throw new AmazonRekognitionException("ValidationException", "externalImageId must match [a-zA-Z0-9_.\\-:]+: " + request.ExternalImageId);
             byte[] bytes = request.Image.Bytes.ToArray();
             var response = new IndexFacesResponse { HttpStatusCode = HttpStatusCode.OK };
             lock (Collections)
@@ -115,6 +123,8 @@ namespace Amazon.Rekognition
 
         public DeleteFacesResponse DeleteFaces(DeleteFacesRequest request)
         {
+            if (request.FaceIds.Count < 1 || request.FaceIds.Count > 4096)
+                throw new AmazonRekognitionException("ValidationException", "faceIds must hold 1 to 4096 IDs, not " + request.FaceIds.Count);
             lock (Collections)
             {
                 List<StoredFace> faces = Find(request.CollectionId);

@@ -86,6 +86,11 @@ namespace BackEnd.Tests
             var byImage = Regular.DoSearhFaceByImage(first, 80, collection);
             Assert.Equal(new[] { "first.jpg", "first.jpg" }, byImage.Select(m => m.ExternalImageId));
             Assert.Equal(new[] { "second.jpg" }, Regular.DoSearhFaceByImage(second, 80, collection).Select(m => m.ExternalImageId));
+
+            // A file name with a space and Vietnamese letters is indexed under one the service takes.
+            string wedding = Photos.Make("ảnh cưới.jpg", 7);
+            Assert.NotEqual("", Regular.UpLoadFaceIndex(wedding, collection));
+            Assert.Equal(new[] { "_nh_c__i.jpg" }, Regular.DoSearhFaceByImage(wedding, 80, collection).Select(m => m.ExternalImageId));
         }
 
         [Fact]
@@ -112,7 +117,7 @@ namespace BackEnd.Tests
             Regular.DeleteDeleteAllImageFromArray(collection);
             Assert.Empty(Regular.DoSearhFaceByImage(photo, 0, collection));
 
-            // More faces than one page of the listing holds.
+            // More faces than one page of the listing, or one DeleteFaces call, holds.
             for (int i = 0; i < 4100; i++)
                 Regular.UpLoadFaceIndex(photo, collection);
             Assert.Equal("OK", Regular.DeleteAllImageFromCollection(collection));

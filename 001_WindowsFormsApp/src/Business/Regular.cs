@@ -2,7 +2,8 @@
  * Wraps Amazon Rekognition calls for one fixed region: creating and probing face collections,
  * indexing a photo's faces, searching a collection either by an indexed face or by raw image
  * bytes, and deleting faces. Every method builds its own client from the two credential
- * properties, so no connection is shared between calls. The two delete methods share the static
+ * properties and disposes of it when done, so no connection is shared between calls. The two
+ * delete methods share the static
  * faces list and counter: each clears them, then GetAWSFaces fills them page by page before the
  * IDs are deleted, so these methods must not run at the same time. Most errors are logged and
  * turned into empty, false or null results instead of being thrown.
@@ -54,7 +55,7 @@ namespace WindowsFormsApp.Business
             // Khởi tạo đối tượng Rekognition
             try
             {
-                var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+                using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
 
                 var describeCollectionRequest = new DescribeCollectionRequest
                 {
@@ -90,7 +91,7 @@ namespace WindowsFormsApp.Business
             {
 
 
-                var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+                using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
 
                 var createCollectionRequest = new CreateCollectionRequest
                 {
@@ -148,7 +149,7 @@ namespace WindowsFormsApp.Business
 
             try
             {
-                var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+                using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
                 var collectionId = AWSCollectionID;
                 var faceId = UpLoadFaceIndex(sourceFile, AWSCollectionID);
 
@@ -193,7 +194,7 @@ namespace WindowsFormsApp.Business
             SearchFaceResult result = new SearchFaceResult();
             try
             {
-                var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+                using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
                 var collectionId = AWSCollectionID;
                 Amazon.Rekognition.Model.Image img = new Amazon.Rekognition.Model.Image();
 
@@ -299,7 +300,7 @@ namespace WindowsFormsApp.Business
                 foreach (var obj in lst)
                 {
                     Console.WriteLine("Delete faces " + obj);
-                    var rekognitionClient1 = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+                    using var rekognitionClient1 = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
                     DeleteFacesResponse deleteFacesResponse = rekognitionClient1.DeleteFaces(new DeleteFacesRequest() { CollectionId = AWSCollectionID, FaceIds = new List<string>() { obj } });
                     System.Collections.Generic.List<string> deletedFaces = deleteFacesResponse.DeletedFaces;
                     Console.WriteLine("--> Number faces deleted is:" + numberDeleted + "/" + lst.Count);
@@ -314,8 +315,8 @@ namespace WindowsFormsApp.Business
         }
 
         /// <summary>
-        /// Lists every face, then removes them all in a single DeleteFaces call and returns the
-        /// HTTP status name, such as "OK". It returns "No faces deleted" both when the collection
+        /// Lists every face, then removes them all in DeleteFaces calls of up to 4096 IDs and returns
+        /// the last call's HTTP status name, such as "OK". It returns "No faces deleted" both when the collection
         /// had no face IDs and when any step failed, so that text alone does not tell the two cases
         /// apart.
         /// </summary>
@@ -335,8 +336,11 @@ namespace WindowsFormsApp.Business
                 }
                 if (lst.Count > 0)
                 {
-                    var rekognitionClient1 = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
-                    DeleteFacesResponse deleteFacesResponse = rekognitionClient1.DeleteFaces(new DeleteFacesRequest() { CollectionId = AWSCollectionID, FaceIds = lst });
+                    using var rekognitionClient1 = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+                    DeleteFacesResponse deleteFacesResponse = null;
+                    // A DeleteFaces call takes at most 4096 face IDs.
+                    for (int i = 0; i < lst.Count; i += 4096)
+                        deleteFacesResponse = rekognitionClient1.DeleteFaces(new DeleteFacesRequest() { CollectionId = AWSCollectionID, FaceIds = lst.GetRange(i, Math.Min(4096, lst.Count - i)) });
                     System.Collections.Generic.List<string> deletedFaces = deleteFacesResponse.DeletedFaces;
                     // The logged count is how many faces were listed, not the length of the
                     // service's deleted-faces list.
@@ -363,7 +367,7 @@ namespace WindowsFormsApp.Business
         /// </summary>
         private static void GetAWSFaces(string nextToken, string AWSCollectionID)
         {
-            var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+            using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
             ListFacesRequest serchFaceRequest = new ListFacesRequest();
             serchFaceRequest.CollectionId = AWSCollectionID;
             serchFaceRequest.MaxResults = 4096;
@@ -388,7 +392,8 @@ namespace WindowsFormsApp.Business
         }
         /// <summary>
         /// Indexes every face found in the file, up to 100, under the trimmed file name as
-        /// ExternalImageId. For example, a path ending in "a.jpg " is stored as "a.jpg". It returns
+        /// ExternalImageId, each character that the service refuses (outside a-z, A-Z, 0-9, "_.-:")
+        /// made "_". For example, a path ending in "a b.jpg " is stored as "a_b.jpg". It returns
         /// the ID of the first face record, which DoSearhFace then searches with. A missing file,
         /// an image with no detected face, or any exception gives an empty string.
         /// </summary>
@@ -396,7 +401,7 @@ namespace WindowsFormsApp.Business
         {
             try
             {
-                AmazonRekognitionClient rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+                using AmazonRekognitionClient rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
                 var collectionId = AWSCollectionID;
                 if (File.Exists(fullPath))
                 {
@@ -414,7 +419,7 @@ namespace WindowsFormsApp.Business
                     {
                         CollectionId = collectionId,
                         DetectionAttributes = new List<string>() { "ALL" },
-                        ExternalImageId = Path.GetFileName(fullPath.Trim()),
+                        ExternalImageId = System.Text.RegularExpressions.Regex.Replace(Path.GetFileName(fullPath.Trim()), @"[^a-zA-Z0-9_.\-:]", "_"),
                         MaxFaces = 100,
                         Image = new Amazon.Rekognition.Model.Image() { Bytes = memoryStream }
                     });

@@ -26,7 +26,7 @@ namespace WindowsFormsApp.LOG
 
                     System.Text.StringBuilder sb = new StringBuilder();
                     sb.AppendLine("###########################################");
-                    sb.AppendLine("Date: " + DateTime.Now.ToString("hh:mm:ss"));
+                    sb.AppendLine("Date: " + DateTime.Now.ToString("HH:mm:ss"));
                     sb.AppendLine(error);
 
                     if (File.Exists(path1))
@@ -67,7 +67,7 @@ namespace WindowsFormsApp.LOG
 
                     System.Text.StringBuilder sb = new StringBuilder();
                     sb.AppendLine("###########################################");
-                    sb.AppendLine("Date:" + DateTime.Now.ToString("hh:mm:ss"));
+                    sb.AppendLine("Date:" + DateTime.Now.ToString("HH:mm:ss"));
                     sb.AppendLine(error);
 
                     if (File.Exists(path1))
