@@ -334,6 +334,7 @@ namespace SOLRAZO.InvitationRender
                             Console.WriteLine("Lựa chọn không hợp lệ! Vui lòng chọn lại nhóm mẫu Thiệp:");
                             choice2 = Console.ReadLine()?.Trim();
                         }
+                        break;
                     }
                     else if (choice == "2")
                     {
@@ -369,6 +370,7 @@ namespace SOLRAZO.InvitationRender
                                 Console.WriteLine("Lựa chọn không hợp lệ! Vui lòng chọn lại nhóm mẫu Thiệp:");
                                 choice2 = Console.ReadLine()?.Trim();
                             }
+                            break;
                         }
                         else
                         {
@@ -434,6 +436,7 @@ namespace SOLRAZO.InvitationRender
                         try
                         {
                             string name = row["FullName"].ToString().Replace(".", "").Replace("/", "").Replace(",", "").Replace("'", "");
+                            name = string.Concat(name.Split(Path.GetInvalidFileNameChars()));
                             string nameslug = QueryPostgreSQL.ToUrlSlug(name);
                             string code = row["Code"].ToString();
                             string id = row["ID"].ToString();
@@ -525,6 +528,7 @@ namespace SOLRAZO.InvitationRender
                         try
                         {
                             string name = row["FullName"].ToString().Replace(".", "").Replace("/", "").Replace(",", "").Replace("'", "");
+                            name = string.Concat(name.Split(Path.GetInvalidFileNameChars()));
                             string nameslug = QueryPostgreSQL.ToUrlSlug(name);
                             string code = row["Code"].ToString();
                             string id = row["ID"].ToString();
@@ -569,7 +573,6 @@ namespace SOLRAZO.InvitationRender
                                         {
                                             // Add a PDF page sized to match the image.
                                             PdfPage page = document.AddPage();
-                                            XGraphics gfx = XGraphics.FromPdfPage(page);
 
                                             double dpiX = image.HorizontalResolution > 0 ? image.HorizontalResolution : 96;
                                             double dpiY = image.VerticalResolution > 0 ? image.VerticalResolution : 96;
@@ -578,6 +581,7 @@ namespace SOLRAZO.InvitationRender
 
                                             page.Width = XUnit.FromPoint(widthPoints);
                                             page.Height = XUnit.FromPoint(heightPoints);
+                                            XGraphics gfx = XGraphics.FromPdfPage(page);
 
                                             // Draw the image onto the PDF page.
                                             gfx.DrawImage(image, 0, 0, widthPoints, heightPoints);

@@ -22,7 +22,7 @@ namespace SOLRAZO.InvitationRender.Business
                     StreamWriter sw = null;
                     StringBuilder strLogMsg = new StringBuilder();
                     strLogMsg.AppendLine("###########################################");
-                    strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("hh:mm:ss"));
+                    strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("HH:mm:ss"));
                     strLogMsg.AppendLine(error);
                     if (File.Exists(logFile))
                         sw = File.AppendText(logFile);
@@ -51,7 +51,7 @@ namespace SOLRAZO.InvitationRender.Business
                     StreamWriter sw = null;
                     StringBuilder strLogMsg = new StringBuilder();
                     strLogMsg.AppendLine("###########################################");
-                    strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("hh:mm:ss"));
+                    strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("HH:mm:ss"));
                     strLogMsg.AppendLine(error);
                     if (File.Exists(logFile))
                         sw = File.AppendText(logFile);
@@ -80,7 +80,7 @@ namespace SOLRAZO.InvitationRender.Business
                     StreamWriter sw = null;
                     StringBuilder strLogMsg = new StringBuilder();
                     strLogMsg.AppendLine("###########################################");
-                    strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("hh:mm:ss"));
+                    strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("HH:mm:ss"));
                     strLogMsg.AppendLine(error);
                     if (File.Exists(logFile))
                         sw = File.AppendText(logFile);

@@ -115,6 +115,7 @@ namespace SOLRAZO.InvitationRender.Business
             if (name == null) return string.Empty;
 
             string str = name.ToString().ToLower();
+            str = str.Replace("đ", "d"); // "đ" không tách dấu khi chuẩn hoá bên dưới
 
             // Loại bỏ dấu tiếng Việt
             str = str.Normalize(System.Text.NormalizationForm.FormD);
