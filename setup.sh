@@ -11,7 +11,7 @@ pg_ctlcluster 15 main status >/dev/null || pg_ctlcluster 15 main start
 as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -qtAc "$1"; }
 [ "$(as_postgres "SELECT 1 FROM pg_roles WHERE rolname = 'solrazo'")" = 1 ] || as_postgres "CREATE ROLE solrazo LOGIN PASSWORD 'solrazo'"
 [ "$(as_postgres "SELECT 1 FROM pg_database WHERE datname = 'solrazo_aievent'")" = 1 ] || as_postgres "CREATE DATABASE solrazo_aievent OWNER solrazo"
-PGPASSWORD=solrazo PGOPTIONS="-c client_min_messages=warning" psql -h localhost -U solrazo -d solrazo_aievent -v ON_ERROR_STOP=1 -q -f 002_SOLRAZO/src/InvitationRender/schema.sql
+PGPASSWORD=solrazo PGOPTIONS="-c client_min_messages=warning" psql -h localhost -U solrazo -d solrazo_aievent -v ON_ERROR_STOP=1 -q -f SOLRAZO/InvitationRender/schema.sql
 
 if [ ! -f "$run/cert.pem" ]; then
   # A subject of its own, so that Mono's store does not take it for an earlier certificate.
