@@ -6,7 +6,6 @@
 using Newtonsoft.Json.Linq;
 using System;
 using System.Net.Http;
-using System.Runtime.InteropServices.ComTypes;
 using System.Threading.Tasks;
 
 namespace WindowsFormsApp.API

@@ -4,7 +4,6 @@
  */
 using Newtonsoft.Json.Linq;
 using System;
-using System.CodeDom;
 using System.Net.Http;
 using System.Threading.Tasks;
 

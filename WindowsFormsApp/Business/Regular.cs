@@ -10,11 +10,9 @@
  */
 using Amazon.Rekognition;
 using Amazon.Rekognition.Model;
-using Amazon.Runtime;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.Drawing;
 using System.IO;
 
 namespace WindowsFormsApp.Business

@@ -1,6 +1,4 @@
 using System.CodeDom.Compiler;
-using System.ServiceModel;
-using System.Threading.Tasks;
 
 namespace WindowsFormsApp.ServiceReference1
 {

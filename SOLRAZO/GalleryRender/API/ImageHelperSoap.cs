@@ -1,8 +1,6 @@
-using System;
 using System.CodeDom.Compiler;
 using System.ServiceModel;
 using System.Threading.Tasks;
-using System.Xml.Serialization;
 
 namespace SOLRAZO.GalleryRender.API
 {

@@ -1,7 +1,5 @@
 using System;
-using System.Data.SqlClient;
 using System.IO;
-using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 

@@ -1,8 +1,6 @@
 using Npgsql;
 using System;
-using System.Collections.Generic;
 using System.Data;
-using System.Windows.Forms;
 
 namespace SOLRAZO.InvitationRender.Business
 {
