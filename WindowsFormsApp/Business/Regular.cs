@@ -30,7 +30,7 @@ namespace WindowsFormsApp.Business
         /// Running total of faces that GetAWSFaces added. It is reset together with the faces list,
         /// and DeleteAllImageFromCollection logs it as its delete count.
         /// </summary>
-        private static int GetAWSFaceCount = 0;
+        private static int awsFaceCount = 0;
         /// <summary>
         /// Gives a new random GUID string on each read, so two reads give different values.
         /// </summary>
@@ -60,7 +60,7 @@ namespace WindowsFormsApp.Business
                     CollectionId = collectionId
                 };
 
-                var describeCollectionResponse = rekognitionClient.DescribeCollection(describeCollectionRequest);
+                rekognitionClient.DescribeCollection(describeCollectionRequest);
 
                 return true;
 
@@ -98,10 +98,7 @@ namespace WindowsFormsApp.Business
 
                 var createCollectionResponse = rekognitionClient.CreateCollection(createCollectionRequest);
 
-                var check = createCollectionResponse.StatusCode;
-                var result = check.ToString();
-
-                return result;
+                return createCollectionResponse.StatusCode.ToString();
             }
             catch (Exception ex)
             {
@@ -141,19 +138,14 @@ namespace WindowsFormsApp.Business
         /// </summary>
         public static List<SearchFaceResult> DoSearhFace(string sourceFile, float threshold, string AWSCollectionID)
         {
-            SearchFaceResult result = new SearchFaceResult();
-
-
-
             try
             {
                 using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
-                var collectionId = AWSCollectionID;
                 var faceId = UpLoadFaceIndex(sourceFile, AWSCollectionID);
 
                 var searchFacesRequest = new SearchFacesRequest()
                 {
-                    CollectionId = collectionId,
+                    CollectionId = AWSCollectionID,
                     FaceId = faceId,
                     MaxFaces = 100,
                     FaceMatchThreshold = threshold
@@ -189,11 +181,9 @@ namespace WindowsFormsApp.Business
         /// </summary>
         public static List<SearchFaceResult> DoSearhFaceByImage(string sourceFile, float threshold, string AWSCollectionID)
         {
-            SearchFaceResult result = new SearchFaceResult();
             try
             {
                 using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
-                var collectionId = AWSCollectionID;
                 Amazon.Rekognition.Model.Image img = new Amazon.Rekognition.Model.Image();
 
                 // Reads the whole file into a byte array that backs the request's image stream.
@@ -206,7 +196,7 @@ namespace WindowsFormsApp.Business
                 }
                 var searchFacesByImageRequest = new SearchFacesByImageRequest()
                 {
-                    CollectionId = collectionId,
+                    CollectionId = AWSCollectionID,
                     FaceMatchThreshold = threshold,
                     Image = img,
                     MaxFaces = 30
@@ -250,7 +240,7 @@ namespace WindowsFormsApp.Business
                     string[] strData = data.Split(new char[] { '/' });
                     if (strData.Length > 2)
                     {
-                        dt = new DateTime(int.Parse(strData[2].ToString()), int.Parse(strData[1].ToString()), int.Parse(strData[0].ToString()));
+                        dt = new DateTime(int.Parse(strData[2]), int.Parse(strData[1]), int.Parse(strData[0]));
 
                     }
                 }
@@ -282,7 +272,7 @@ namespace WindowsFormsApp.Business
             {
                 Console.WriteLine("Begin reading data to delete...");
                 faces.Clear();
-                GetAWSFaceCount = 0;
+                awsFaceCount = 0;
                 GetAWSFaces(string.Empty, AWSCollectionID);
                 Console.WriteLine("Prearing delete " + faces.Count + " faces");
                 var lst = new List<string>();
@@ -298,9 +288,8 @@ namespace WindowsFormsApp.Business
                 foreach (var obj in lst)
                 {
                     Console.WriteLine("Delete faces " + obj);
-                    using var rekognitionClient1 = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
-                    DeleteFacesResponse deleteFacesResponse = rekognitionClient1.DeleteFaces(new DeleteFacesRequest() { CollectionId = AWSCollectionID, FaceIds = new List<string>() { obj } });
-                    System.Collections.Generic.List<string> deletedFaces = deleteFacesResponse.DeletedFaces;
+                    using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+                    rekognitionClient.DeleteFaces(new DeleteFacesRequest() { CollectionId = AWSCollectionID, FaceIds = new List<string>() { obj } });
                     Console.WriteLine("--> Number faces deleted is:" + numberDeleted + "/" + lst.Count);
                     numberDeleted++;
                 }
@@ -324,7 +313,7 @@ namespace WindowsFormsApp.Business
             {
                 System.Console.WriteLine("Begin reading data to delete...");
                 faces.Clear();
-                GetAWSFaceCount = 0;
+                awsFaceCount = 0;
                 GetAWSFaces(string.Empty, AWSCollectionID);
                 var lst = new List<string>();
                 foreach (var obj in faces)
@@ -334,16 +323,15 @@ namespace WindowsFormsApp.Business
                 }
                 if (lst.Count > 0)
                 {
-                    using var rekognitionClient1 = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
+                    using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
                     DeleteFacesResponse deleteFacesResponse = null;
                     // A DeleteFaces call takes at most 4096 face IDs.
                     for (int i = 0; i < lst.Count; i += 4096)
-                        deleteFacesResponse = rekognitionClient1.DeleteFaces(new DeleteFacesRequest() { CollectionId = AWSCollectionID, FaceIds = lst.GetRange(i, Math.Min(4096, lst.Count - i)) });
-                    System.Collections.Generic.List<string> deletedFaces = deleteFacesResponse.DeletedFaces;
+                        deleteFacesResponse = rekognitionClient.DeleteFaces(new DeleteFacesRequest() { CollectionId = AWSCollectionID, FaceIds = lst.GetRange(i, Math.Min(4096, lst.Count - i)) });
                     // The logged count is how many faces were listed, not the length of the
                     // service's deleted-faces list.
-                    System.Console.WriteLine("Image delete " + GetAWSFaceCount);
-                    LOG.Log.Info("Image delete " + GetAWSFaceCount);
+                    System.Console.WriteLine("Image delete " + awsFaceCount);
+                    LOG.Log.Info("Image delete " + awsFaceCount);
                     return deleteFacesResponse.HttpStatusCode.ToString();
                 }
 
@@ -366,12 +354,12 @@ namespace WindowsFormsApp.Business
         private static void GetAWSFaces(string nextToken, string AWSCollectionID)
         {
             using var rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
-            ListFacesRequest serchFaceRequest = new ListFacesRequest();
-            serchFaceRequest.CollectionId = AWSCollectionID;
-            serchFaceRequest.MaxResults = 4096;
+            ListFacesRequest listFacesRequest = new ListFacesRequest();
+            listFacesRequest.CollectionId = AWSCollectionID;
+            listFacesRequest.MaxResults = 4096;
             if (!String.IsNullOrEmpty(nextToken))
-                serchFaceRequest.NextToken = nextToken;
-            var faceResult = rekognitionClient.ListFaces(serchFaceRequest);
+                listFacesRequest.NextToken = nextToken;
+            var faceResult = rekognitionClient.ListFaces(listFacesRequest);
             var listFaces = faceResult.Faces;
             foreach (var face in listFaces)
             {
@@ -379,7 +367,7 @@ namespace WindowsFormsApp.Business
                 facesData.ExtID = face.ExternalImageId;
                 facesData.FacesID = face.FaceId;
                 faces.Add(facesData);
-                GetAWSFaceCount++;
+                awsFaceCount++;
             }
             var nextTokenNew = faceResult.NextToken;
             if (!string.IsNullOrEmpty(nextTokenNew))
@@ -400,7 +388,6 @@ namespace WindowsFormsApp.Business
             try
             {
                 using AmazonRekognitionClient rekognitionClient = new AmazonRekognitionClient(GetAmazoneAccessKey, GetAmazoneSecrectKey, Amazon.RegionEndpoint.APSoutheast1);
-                var collectionId = AWSCollectionID;
                 if (File.Exists(fullPath))
                 {
                     MemoryStream memoryStream = new MemoryStream();
@@ -415,7 +402,7 @@ namespace WindowsFormsApp.Business
 
                     IndexFacesResponse indexFacesResponse = rekognitionClient.IndexFaces(new IndexFacesRequest()
                     {
-                        CollectionId = collectionId,
+                        CollectionId = AWSCollectionID,
                         DetectionAttributes = new List<string>() { "ALL" },
                         ExternalImageId = System.Text.RegularExpressions.Regex.Replace(Path.GetFileName(fullPath.Trim()), @"[^a-zA-Z0-9_.\-:]", "_"),
                         MaxFaces = 100,
