@@ -20,7 +20,7 @@ namespace WindowsFormsApp.LOG
                         Directory.CreateDirectory(path);
                     }
 
-                    string path1 = System.IO.Path.Combine(path, "ERROR_" + DateTime.Now.ToString("dd-MM-yyyy").ToUpper() + ".TXT");
+                    string logFile = System.IO.Path.Combine(path, "ERROR_" + DateTime.Now.ToString("dd-MM-yyyy").ToUpper() + ".TXT");
 
                     StreamWriter w = null;
 
@@ -29,10 +29,10 @@ namespace WindowsFormsApp.LOG
                     sb.AppendLine("Date: " + DateTime.Now.ToString("HH:mm:ss"));
                     sb.AppendLine(error);
 
-                    if (File.Exists(path1))
-                        w = File.AppendText(path1);
+                    if (File.Exists(logFile))
+                        w = File.AppendText(logFile);
                     else
-                        w = new StreamWriter(path1);
+                        w = new StreamWriter(logFile);
 
                     w.Write(sb.ToString());
                     w.Dispose();
@@ -48,11 +48,11 @@ namespace WindowsFormsApp.LOG
         }
 
 
-        public static void Info(string error)
+        public static void Info(string message)
         {
             try
             {
-                if (!string.IsNullOrEmpty(error))
+                if (!string.IsNullOrEmpty(message))
                 {
                     string path = System.Windows.Forms.Application.StartupPath + "/LOG";
 
@@ -61,19 +61,19 @@ namespace WindowsFormsApp.LOG
                         Directory.CreateDirectory(path);
                     }
 
-                    string path1 = System.IO.Path.Combine(path, "INFO_" + DateTime.Now.ToString("dd-MM-yyyy").ToUpper() + ".TXT");
+                    string logFile = System.IO.Path.Combine(path, "INFO_" + DateTime.Now.ToString("dd-MM-yyyy").ToUpper() + ".TXT");
 
                     StreamWriter w = null;
 
                     System.Text.StringBuilder sb = new StringBuilder();
                     sb.AppendLine("###########################################");
                     sb.AppendLine("Date:" + DateTime.Now.ToString("HH:mm:ss"));
-                    sb.AppendLine(error);
+                    sb.AppendLine(message);
 
-                    if (File.Exists(path1))
-                        w = File.AppendText(path1);
+                    if (File.Exists(logFile))
+                        w = File.AppendText(logFile);
                     else
-                        w = new StreamWriter(path1);
+                        w = new StreamWriter(logFile);
 
                     w.Write(sb.ToString());
                     w.Dispose();

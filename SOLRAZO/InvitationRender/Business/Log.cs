@@ -36,11 +36,11 @@ namespace SOLRAZO.InvitationRender.Business
 
         }
 
-        public static void MactchFaceLog(string error)
+        public static void MatchFaceLog(string message)
         {
             try
             {
-                if (!string.IsNullOrEmpty(error))
+                if (!string.IsNullOrEmpty(message))
                 {
                     string logPath = Path.Combine(Application.StartupPath, "LOG");
                     if (!Directory.Exists(logPath))
@@ -50,7 +50,7 @@ namespace SOLRAZO.InvitationRender.Business
                     StringBuilder strLogMsg = new StringBuilder();
                     strLogMsg.AppendLine("###########################################");
                     strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("HH:mm:ss"));
-                    strLogMsg.AppendLine(error);
+                    strLogMsg.AppendLine(message);
                     if (File.Exists(logFile))
                         sw = File.AppendText(logFile);
                     else
@@ -65,11 +65,11 @@ namespace SOLRAZO.InvitationRender.Business
 
         }
 
-        public static void Info(string error)
+        public static void Info(string message)
         {
             try
             {
-                if (!string.IsNullOrEmpty(error))
+                if (!string.IsNullOrEmpty(message))
                 {
                     string logPath = Path.Combine(Application.StartupPath, "LOG");
                     if (!Directory.Exists(logPath))
@@ -79,7 +79,7 @@ namespace SOLRAZO.InvitationRender.Business
                     StringBuilder strLogMsg = new StringBuilder();
                     strLogMsg.AppendLine("###########################################");
                     strLogMsg.AppendLine("Date:" + DateTime.Now.ToString("HH:mm:ss"));
-                    strLogMsg.AppendLine(error);
+                    strLogMsg.AppendLine(message);
                     if (File.Exists(logFile))
                         sw = File.AppendText(logFile);
                     else
