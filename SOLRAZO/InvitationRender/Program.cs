@@ -317,12 +317,12 @@ namespace SOLRAZO.InvitationRender
                         Console.WriteLine("");
 
                         Console.WriteLine("Vui lòng chọn nhóm Khách mời:");
-                        string choice2 = Console.ReadLine()?.Trim();
+                        string choiceMemberGroup = Console.ReadLine()?.Trim();
 
                         while (true)
                         {
                             int x;
-                            if (int.TryParse(choice2, out x) && x >= 1 && x <= lstMemberGroup.Count)
+                            if (int.TryParse(choiceMemberGroup, out x) && x >= 1 && x <= lstMemberGroup.Count)
                             {
                                 Console.WriteLine("");
                                 string selectedMemberGroup = lstMemberGroup[x - 1];
@@ -332,7 +332,7 @@ namespace SOLRAZO.InvitationRender
                             }
 
                             Console.WriteLine("Lựa chọn không hợp lệ! Vui lòng chọn lại nhóm mẫu Thiệp:");
-                            choice2 = Console.ReadLine()?.Trim();
+                            choiceMemberGroup = Console.ReadLine()?.Trim();
                         }
                         break;
                     }
@@ -340,11 +340,11 @@ namespace SOLRAZO.InvitationRender
                     {
                         Console.WriteLine("");
                         Console.WriteLine("Bạn đã chọn: Nhóm Mẫu Thiệp - InvitationTemplateID");
-                        DataTable tb2 = QueryPostgreSQL.GetAllInvitationTemp(taskID);
-                        if (tb2 != null && tb2.Rows.Count > 0)
+                        DataTable tbTemplate = QueryPostgreSQL.GetAllInvitationTemp(taskID);
+                        if (tbTemplate != null && tbTemplate.Rows.Count > 0)
                         {
                             int stt = 1;
-                            foreach (DataRow row in tb2.Rows)
+                            foreach (DataRow row in tbTemplate.Rows)
                             {
                                 Console.WriteLine(stt + ". " + row["InvitationName"].ToString());
                                 stt++;
@@ -352,15 +352,15 @@ namespace SOLRAZO.InvitationRender
                             Console.WriteLine("");
 
                             Console.WriteLine("Vui lòng chọn nhóm mẫu Thiệp:");
-                            string choice2 = Console.ReadLine()?.Trim();
+                            string choiceTemplate = Console.ReadLine()?.Trim();
 
                             while (true)
                             {
                                 int x;
-                                if (int.TryParse(choice2, out x) && x >= 1 && x < stt)
+                                if (int.TryParse(choiceTemplate, out x) && x >= 1 && x < stt)
                                 {
                                     // Nếu lựa chọn hợp lệ, hiển thị thông tin mẫu thiếp đã chọn
-                                    DataRow selectedRow = tb2.Rows[x - 1];
+                                    DataRow selectedRow = tbTemplate.Rows[x - 1];
                                     Console.WriteLine("");
                                     Console.WriteLine("Bạn đã chọn nhóm mẫu Thiệp: " + selectedRow["InvitationName"].ToString());
                                     DownloadTicket("InvitationTemplate", mode, selectedRow["ID"].ToString(), taskID, exportFormat);
@@ -368,7 +368,7 @@ namespace SOLRAZO.InvitationRender
                                 }
 
                                 Console.WriteLine("Lựa chọn không hợp lệ! Vui lòng chọn lại nhóm mẫu Thiệp:");
-                                choice2 = Console.ReadLine()?.Trim();
+                                choiceTemplate = Console.ReadLine()?.Trim();
                             }
                             break;
                         }
@@ -566,9 +566,8 @@ namespace SOLRAZO.InvitationRender
                                     // Create a PDF document.
                                     using (PdfDocument document = new PdfDocument())
                                     {
-                                        byte[] bytes = imageBytes;
                                         // Load the image and calculate dimensions to fit the PDF page.
-                                        using (MemoryStream ms = new MemoryStream(bytes))
+                                        using (MemoryStream ms = new MemoryStream(imageBytes))
                                         using (XImage image = XImage.FromStream(ms))
                                         {
                                             // Add a PDF page sized to match the image.

@@ -113,7 +113,7 @@ namespace SOLRAZO.InvitationRender.Business
         {
             if (name == null) return string.Empty;
 
-            string str = name.ToString().ToLower();
+            string str = name.ToLower();
             str = str.Replace("đ", "d"); // "đ" không tách dấu khi chuẩn hoá bên dưới
 
             // Loại bỏ dấu tiếng Việt
