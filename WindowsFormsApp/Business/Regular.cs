@@ -3,10 +3,10 @@
  * indexing a photo's faces, searching a collection either by an indexed face or by raw image
  * bytes, and deleting faces. Every method builds its own client from the two credential
  * properties and disposes of it when done, so no connection is shared between calls. The two
- * delete methods share the static
- * faces list and counter: each clears them, then GetAWSFaces fills them page by page before the
- * IDs are deleted, so these methods must not run at the same time. Most errors are logged and
- * turned into empty, false or null results instead of being thrown.
+ * delete methods share the static faces list and counter: each clears them, then GetAWSFaces
+ * fills them page by page before the IDs are deleted, so these methods must not run at the same
+ * time. Most errors are logged and turned into empty, false or null results instead of being
+ * thrown.
  */
 using Amazon.Rekognition;
 using Amazon.Rekognition.Model;
